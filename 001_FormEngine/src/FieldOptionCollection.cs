@@ -1,0 +1,11 @@
+using System;
+
+namespace FormEngine {
+
+    /// <summary>
+    /// Values available for selection in a DropDown or ComboBox
+    /// </summary>
+    [Serializable]
+    public class FieldOptionCollection : System.Collections.Generic.List<FieldOption> {
+    }
+}

@@ -1,0 +1,108 @@
+using System;
+
+using iTextSharp.text.pdf;
+
+namespace FormEngine {
+
+    /// <summary>
+    /// Provides FormParser functionality for PDF form documents
+    /// </summary>
+    [Serializable]
+    public class PdfFormParser : FormParser {
+
+        #region Methods
+        protected override void UpdateFormFields() {
+            PdfReader reader = null;
+            PdfStamper stamper = null;
+
+            try {
+                reader = new PdfReader( this.FormProperties.Location );
+                stamper = new PdfStamper( reader, DestinationStream );
+
+                foreach ( FieldDetail detail in Fields ) {
+                    // Empty or null values are skipped, leaving whatever the template already
+                    // holds in that field.
+                    if ( !String.IsNullOrEmpty( detail.FieldValue ) ) {
+                        stamper.AcroFields.SetField( detail.Name, detail.FieldValue );
+                    }
+
+                }
+
+                // Flattening turns the filled fields into static page content, so the output is no
+                // longer editable as a form.
+                stamper.FormFlattening = true;
+            }
+            finally {
+                // Both objects are closed even when filling fails; stamper.Close is what writes
+                // the output to DestinationStream.
+                if ( reader != null ) {
+                    reader.Close();
+                }
+
+                if ( stamper != null ) {
+                    stamper.Close();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Reads in fields from the PDF form given by the form properties
+        /// </summary>
+        protected override void ReadFormFields() {
+            Fields.Clear();
+
+            //need to sort fields by order
+            var tempFields = new System.Collections.Generic.SortedDictionary<int, FieldDetail>();
+
+            PdfReader reader = null;
+
+            try {
+                reader = new PdfReader( this.FormProperties.Location );
+                AcroFields allFields = reader.AcroFields;
+
+                foreach ( System.Collections.DictionaryEntry fieldItem in allFields.Fields ) {
+                    string name = fieldItem.Key.ToString();
+                    AcroFields.Item field = (AcroFields.Item)fieldItem.Value;
+
+                    // Fields are keyed by their first tab order entry; two fields sharing that
+                    // value make the Add below throw ArgumentException.
+                    int order = (int)field.tabOrder[   0];
+
+                    FieldDetail fd = new FieldDetail() {
+                        Name = name
+                    };
+
+                    String[] stati = allFields.GetAppearanceStates( name );
+
+                    foreach ( var opt in stati ) {
+                        fd.Options.Add( new FieldOption() { Name = opt } );
+                    }
+
+                    // The cast assumes the library's field type codes match the FieldType values
+                    // one to one.
+                    fd.FieldType = (FieldType)allFields.GetFieldType( name );
+
+                    // The sorted dictionary orders fields by ascending tab order, which is the
+                    // order they are added to Fields.
+                    tempFields.Add( order, fd );
+                }
+
+            }
+            finally {
+                if ( reader != null ) {
+                    reader.Close();
+                }
+            }
+
+
+
+            Fields.AddRange( tempFields.Values );
+        }
+        #endregion
+
+        protected override string FileExtension {
+            get { return "pdf"; }
+        }
+    }
+
+}
