@@ -60,13 +60,13 @@ namespace FormEngine {
                 reader = new PdfReader( this.FormProperties.Location );
                 AcroFields allFields = reader.AcroFields;
 
-                foreach ( System.Collections.DictionaryEntry fieldItem in allFields.Fields ) {
+                foreach ( System.Collections.Generic.KeyValuePair<string, AcroFields.Item> fieldItem in allFields.Fields ) {
                     string name = fieldItem.Key.ToString();
                     AcroFields.Item field = (AcroFields.Item)fieldItem.Value;
 
                     // Fields are keyed by their first tab order entry; two fields sharing that
                     // value make the Add below throw ArgumentException.
-                    int order = (int)field.tabOrder[   0];
+                    int order = (int)field.TabOrder[   0];
 
                     FieldDetail fd = new FieldDetail() {
                         Name = name

@@ -85,7 +85,7 @@ namespace FormEngine.Web
                         }
                         break;
 
-                    case FieldType.RadioButtonList:
+                    case FieldType.RadioButton:
                         RadioButtonList rbl = (RadioButtonList)ic.Control;
                         ic.FieldDetail.FieldValue = rbl.SelectedValue;
                         break;
@@ -118,7 +118,7 @@ namespace FormEngine.Web
                         c = this.CreateCheckBox(fd);
                         break;
 
-                    case FieldType.RadioButtonList:
+                    case FieldType.RadioButton:
                         c = this.CreateRadioButtonList(fd);
                         break;
                 }

@@ -1,0 +1,40 @@
+using System.IO;
+using iTextSharp.text;
+using iTextSharp.text.pdf;
+
+namespace FormEngine.Tests
+{
+    /// <summary>
+    /// Writes the test forms: page 1 holds the text field Name, the checkbox Agree (on state "On")
+    /// and the radio group Colour (Red, Blue); page 2, when asked for, the text field City.
+    /// </summary>
+    public static class Forms
+    {
+        public static string Write(string path, bool secondPage)
+        {
+            using (FileStream fs = new FileStream(path, FileMode.Create))
+            {
+                Document doc = new Document(PageSize.A4);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fs);
+                doc.Open();
+                doc.Add(new Paragraph("Page 1"));
+                writer.AddAnnotation(new TextField(writer, new Rectangle(100, 700, 300, 720), "Name").GetTextField());
+                writer.AddAnnotation(new RadioCheckField(writer, new Rectangle(100, 660, 115, 675), "Agree", "On").CheckField);
+
+                PdfFormField colour = new RadioCheckField(writer, null, "Colour", null).GetRadioGroup(true, false);
+                colour.AddKid(new RadioCheckField(writer, new Rectangle(100, 620, 115, 635), null, "Red").RadioField);
+                colour.AddKid(new RadioCheckField(writer, new Rectangle(130, 620, 145, 635), null, "Blue").RadioField);
+                writer.AddAnnotation(colour);
+
+                if (secondPage)
+                {
+                    doc.NewPage();
+                    doc.Add(new Paragraph("Page 2"));
+                    writer.AddAnnotation(new TextField(writer, new Rectangle(100, 700, 300, 720), "City").GetTextField());
+                }
+                doc.Close();
+            }
+            return path;
+        }
+    }
+}
