@@ -28,6 +28,7 @@ namespace FormEngine
 
         public string Instructions { get; set; }
 
+        [XmlIgnore]
         public string FormId { get; private set; }
 
         /// <summary>

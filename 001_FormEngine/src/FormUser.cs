@@ -157,6 +157,8 @@ namespace FormEngine
                         properties[x].ExpirationDate = freeTrialEnd;
                     }
                 }
+
+                FormDataProvider.Instance.SaveFormProperties(properties[x]);
             }
         }
 	}
