@@ -52,7 +52,7 @@ namespace FormEngine {
             Fields.Clear();
 
             //need to sort fields by order
-            var tempFields = new System.Collections.Generic.SortedDictionary<int, FieldDetail>();
+            var tempFields = new System.Collections.Generic.SortedDictionary<Tuple<int, int>, FieldDetail>();
 
             PdfReader reader = null;
 
@@ -64,9 +64,10 @@ namespace FormEngine {
                     string name = fieldItem.Key.ToString();
                     AcroFields.Item field = (AcroFields.Item)fieldItem.Value;
 
-                    // Fields are keyed by their first tab order entry; two fields sharing that
-                    // value make the Add below throw ArgumentException.
+                    // Fields are keyed by the page and the tab order of their first widget, as
+                    // the tab order counts from 0 again on every page.
                     int order = (int)field.TabOrder[   0];
+                    int page = field.Page[0];
 
                     FieldDetail fd = new FieldDetail() {
                         Name = name
@@ -82,9 +83,9 @@ namespace FormEngine {
                     // one to one.
                     fd.FieldType = (FieldType)allFields.GetFieldType( name );
 
-                    // The sorted dictionary orders fields by ascending tab order, which is the
-                    // order they are added to Fields.
-                    tempFields.Add( order, fd );
+                    // The sorted dictionary orders fields by page, then by tab order within the
+                    // page, which is the order they are added to Fields.
+                    tempFields.Add( Tuple.Create( page, order ), fd );
                 }
 
             }

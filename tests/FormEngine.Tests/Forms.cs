@@ -6,7 +6,8 @@ namespace FormEngine.Tests
 {
     /// <summary>
     /// Writes the test forms: page 1 holds the text field Name, the checkbox Agree (on state "On")
-    /// and the radio group Colour (Red, Blue); page 2, when asked for, the text field City.
+    /// and the radio group Colour (Red, Blue); page 2, when asked for, the text field City, which
+    /// holds "Springfield".
     /// </summary>
     public static class Forms
     {
@@ -30,7 +31,9 @@ namespace FormEngine.Tests
                 {
                     doc.NewPage();
                     doc.Add(new Paragraph("Page 2"));
-                    writer.AddAnnotation(new TextField(writer, new Rectangle(100, 700, 300, 720), "City").GetTextField());
+                    TextField city = new TextField(writer, new Rectangle(100, 700, 300, 720), "City");
+                    city.Text = "Springfield";
+                    writer.AddAnnotation(city.GetTextField());
                 }
                 doc.Close();
             }

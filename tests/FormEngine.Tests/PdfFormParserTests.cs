@@ -26,5 +26,11 @@ namespace FormEngine.Tests
             Assert.Equal(new[] { "Off", "On" }, parser.Fields[1].Options.Select(o => o.Name).OrderBy(n => n));
             Assert.Equal(new[] { "Blue", "Off", "Red" }, parser.Fields[2].Options.Select(o => o.Name).OrderBy(n => n));
         }
+
+        [Fact]
+        public void ReadFieldsOrdersByPageThenTabOrder()
+        {
+            Assert.Equal(new[] { "Name", "Agree", "Colour", "City" }, Read(true).Fields.Select(f => f.Name));
+        }
     }
 }
