@@ -77,11 +77,15 @@ namespace FormEngine.Web
 
                     case FieldType.CheckBox:
                         CheckBox cb = (CheckBox)ic.Control;
-                        // An unchecked box leaves FieldValue untouched, so a value set earlier
-                        // stays in place.
+                        // An unchecked box sets the PDF's off state, so a value set earlier is
+                        // cleared.
                         if (cb.Checked)
                         {
                             ic.FieldDetail.FieldValue = "On";
+                        }
+                        else
+                        {
+                            ic.FieldDetail.FieldValue = "Off";
                         }
                         break;
 
@@ -154,25 +158,18 @@ namespace FormEngine.Web
                 // A set LabelStyle replaces the default "formlabel" class on the label cell.
                 if (this.LabelStyle != null)
                 {
-                    writer.EnterStyle(this.LabelStyle, HtmlTextWriterTag.Td); // <td>
+                    this.LabelStyle.AddAttributesToRender(writer);
                 }
                 else
                 {
                     writer.AddAttribute(HtmlTextWriterAttribute.Class, "formlabel");
-                    writer.RenderBeginTag(HtmlTextWriterTag.Td); // <td>
                 }
+                writer.RenderBeginTag(HtmlTextWriterTag.Td); // <td>
 
-                // The field name is written without HTML encoding.
-                writer.Write(ic.FieldDetail.Name);
+                // The field name is HTML encoded, so it shows as text.
+                writer.WriteEncodedText(ic.FieldDetail.Name);
 
-                if (this.LabelStyle != null)
-                {
-                    writer.ExitStyle(this.LabelStyle, HtmlTextWriterTag.Td); // </td>
-                }
-                else
-                {
-                    writer.RenderEndTag();
-                }
+                writer.RenderEndTag(); // </td>
 
                 writer.RenderBeginTag(HtmlTextWriterTag.Td);
                 ic.Control.RenderControl(writer);

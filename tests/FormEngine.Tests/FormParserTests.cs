@@ -11,20 +11,12 @@ namespace FormEngine.Tests
 {
     public class FormParserTests
     {
-        private static PdfFormParser ReadTwoPageForm()
-        {
-            string path = Forms.Write(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf"), true);
-            PdfFormParser parser = new PdfFormParser();
-            parser.ReadFields(new FormProperties() { Location = path });
-            return parser;
-        }
-
         [Fact]
         public void GenerateDocumentWritesAFlattenedFilledCopy()
         {
             string[] result = AspNetHost.Call(() =>
             {
-                PdfFormParser parser = ReadTwoPageForm();
+                PdfFormParser parser = Forms.Read(true);
                 parser.Fields[0].FieldValue = "Ada Lovelace";
                 parser.GenerateDocument();
 
@@ -63,7 +55,7 @@ namespace FormEngine.Tests
         {
             string xml = AspNetHost.Call(() =>
             {
-                PdfFormParser parser = ReadTwoPageForm();
+                PdfFormParser parser = Forms.Read(true);
                 parser.Fields[0].FieldValue = "Ada";
                 parser.Fields[2].FieldValue = "Blue";
                 return File.ReadAllText(parser.DataDefinition.FilePath);

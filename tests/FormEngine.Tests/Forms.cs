@@ -11,6 +11,17 @@ namespace FormEngine.Tests
     /// </summary>
     public static class Forms
     {
+        /// <summary>
+        /// Writes a test form to a new temporary file and reads its fields.
+        /// </summary>
+        public static PdfFormParser Read(bool secondPage)
+        {
+            string path = Write(Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + ".pdf"), secondPage);
+            PdfFormParser parser = new PdfFormParser();
+            parser.ReadFields(new FormProperties() { Location = path });
+            return parser;
+        }
+
         public static string Write(string path, bool secondPage)
         {
             using (FileStream fs = new FileStream(path, FileMode.Create))

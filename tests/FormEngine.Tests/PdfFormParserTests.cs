@@ -7,18 +7,10 @@ namespace FormEngine.Tests
 {
     public class PdfFormParserTests
     {
-        private static PdfFormParser Read(bool secondPage)
-        {
-            string path = Forms.Write(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf"), secondPage);
-            PdfFormParser parser = new PdfFormParser();
-            parser.ReadFields(new FormProperties() { Location = path });
-            return parser;
-        }
-
         [Fact]
         public void ReadFieldsGivesNameTypeAndOptionsInTabOrder()
         {
-            PdfFormParser parser = Read(false);
+            PdfFormParser parser = Forms.Read(false);
 
             Assert.Equal(new[] { "Name", "Agree", "Colour" }, parser.Fields.Select(f => f.Name));
             Assert.Equal(new[] { FieldType.Text, FieldType.CheckBox, FieldType.RadioButton }, parser.Fields.Select(f => f.FieldType).ToArray());
@@ -30,7 +22,7 @@ namespace FormEngine.Tests
         [Fact]
         public void ReadFieldsOrdersByPageThenTabOrder()
         {
-            Assert.Equal(new[] { "Name", "Agree", "Colour", "City" }, Read(true).Fields.Select(f => f.Name));
+            Assert.Equal(new[] { "Name", "Agree", "Colour", "City" }, Forms.Read(true).Fields.Select(f => f.Name));
         }
     }
 }
