@@ -1,10 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Web;
 using System.Xml.Linq;
-using iTextSharp.text.pdf;
 using Xunit;
 
 namespace FormEngine.Tests
@@ -19,29 +17,14 @@ namespace FormEngine.Tests
                 PdfFormParser parser = Forms.Read(true);
                 parser.Fields[0].FieldValue = "Ada Lovelace";
                 parser.GenerateDocument();
-
-                PdfReader reader = new PdfReader(parser.GeneratedFilePath);
-                StringBuilder content = new StringBuilder();
-                for (int i = 1; i < reader.XrefSize; i++)
-                {
-                    PrStream stream = reader.GetPdfObject(i) as PrStream;
-                    if (stream != null)
-                    {
-                        content.Append(Encoding.ASCII.GetString(PdfReader.GetStreamBytes(stream)));
-                    }
-                }
-                int fieldsLeft = reader.AcroFields.Fields.Count;
-                reader.Close();
-
-                string tempDocuments = HttpContext.Current.Server.MapPath("~/App_Data/FormEngine/TempDocuments");
-                return new[] { Path.GetDirectoryName(parser.GeneratedFilePath) == tempDocuments ? "in TempDocuments" : parser.GeneratedFilePath,
-                    fieldsLeft.ToString(), content.ToString() };
+                return new[] { HttpContext.Current.Server.MapPath("~/App_Data/FormEngine/TempDocuments"), parser.GeneratedFilePath };
             });
+            string[] content = Forms.Content(result[1]);
 
-            Assert.Equal("in TempDocuments", result[0]);
-            Assert.Equal("0", result[1]);
-            Assert.Contains("(Ada Lovelace)", result[2]);
-            Assert.Contains("(Springfield)", result[2]);
+            Assert.Equal(result[0], Path.GetDirectoryName(result[1]));
+            Assert.Equal("0", content[0]);
+            Assert.Contains("(Ada Lovelace)", content[1]);
+            Assert.Contains("(Springfield)", content[1]);
         }
 
         [Fact]

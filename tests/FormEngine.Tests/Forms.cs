@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 
@@ -49,6 +50,26 @@ namespace FormEngine.Tests
                 doc.Close();
             }
             return path;
+        }
+
+        /// <summary>
+        /// Gives the number of form fields left in a PDF and the decoded text of all its streams.
+        /// </summary>
+        public static string[] Content(string path)
+        {
+            PdfReader reader = new PdfReader(path);
+            StringBuilder content = new StringBuilder();
+            for (int i = 1; i < reader.XrefSize; i++)
+            {
+                PrStream stream = reader.GetPdfObject(i) as PrStream;
+                if (stream != null)
+                {
+                    content.Append(Encoding.ASCII.GetString(PdfReader.GetStreamBytes(stream)));
+                }
+            }
+            string fieldsLeft = reader.AcroFields.Fields.Count.ToString();
+            reader.Close();
+            return new[] { fieldsLeft, content.ToString() };
         }
     }
 }
