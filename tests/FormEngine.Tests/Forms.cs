@@ -23,7 +23,7 @@ namespace FormEngine.Tests
             return parser;
         }
 
-        public static string Write(string path, bool secondPage)
+        private static string Write(string path, bool secondPage)
         {
             using (FileStream fs = new FileStream(path, FileMode.Create))
             {

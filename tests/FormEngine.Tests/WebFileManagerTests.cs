@@ -24,7 +24,7 @@ namespace FormEngine.Tests
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add(location);
             listener.Start();
-            Task serving = Task.Run(() =>
+            Task.Run(() =>
             {
                 for (int i = 0; i < 2; i++)
                 {
@@ -36,7 +36,6 @@ namespace FormEngine.Tests
 
             Assert.True(WebFileManager.IsLocationValid(location + "form.pdf"));
             Assert.False(WebFileManager.IsLocationValid(location + "missing.pdf"));
-            serving.Wait();
             listener.Stop();
 
             Assert.False(WebFileManager.IsLocationValid("form.pdf"));
