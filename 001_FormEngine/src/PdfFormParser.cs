@@ -34,13 +34,13 @@ namespace FormEngine {
             }
             finally {
                 // Both objects are closed even when filling fails; stamper.Close is what writes
-                // the output to DestinationStream.
-                if ( reader != null ) {
-                    reader.Close();
-                }
-
+                // the output to DestinationStream, so it runs before the reader it reads from closes.
                 if ( stamper != null ) {
                     stamper.Close();
+                }
+
+                if ( reader != null ) {
+                    reader.Close();
                 }
             }
         }

@@ -199,6 +199,12 @@ namespace FormEngine.Web
         {
             CheckBox result = new CheckBox();
 
+            // As for text boxes, the stored value is only the first-time default.
+            if (!this.Page.IsPostBack)
+            {
+                result.Checked = field.FieldValue == "On";
+            }
+
             return result;
         }
 

@@ -19,7 +19,12 @@ namespace FormEngine.Web
                 return result;
             }
 
-            HttpWebRequest req = (HttpWebRequest)WebRequest.Create(filename);
+            // Only HTTP locations are checked; other schemes, such as file or ftp, are invalid.
+            HttpWebRequest req = WebRequest.Create(filename) as HttpWebRequest;
+            if (req == null)
+            {
+                return result;
+            }
 
             HttpWebResponse rsp = null;
             try
@@ -28,8 +33,13 @@ namespace FormEngine.Web
                 // so those count as invalid.
                 rsp = (HttpWebResponse)req.GetResponse();
             }
-            catch (WebException)
+            catch (WebException ex)
             {
+                // The response of an error status is closed too, freeing its connection.
+                if (ex.Response != null)
+                {
+                    ex.Response.Close();
+                }
                 result = false;
             }
             if (rsp != null)

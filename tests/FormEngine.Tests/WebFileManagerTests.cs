@@ -18,7 +18,7 @@ namespace FormEngine.Tests
         }
 
         [Fact]
-        public void IsLocationValidOnlyForAnAbsoluteUrlThatAnswers200()
+        public void IsLocationValidOnlyForAnHttpUrlThatAnswers200()
         {
             string location = FreeLocation();
             HttpListener listener = new HttpListener();
@@ -39,6 +39,7 @@ namespace FormEngine.Tests
             listener.Stop();
 
             Assert.False(WebFileManager.IsLocationValid("form.pdf"));
+            Assert.False(WebFileManager.IsLocationValid("file:///tmp/"));
             Assert.False(WebFileManager.IsLocationValid(location + "form.pdf"));
         }
     }
