@@ -1,0 +1,10 @@
+using System;
+
+namespace FormEngine
+{
+	[Serializable]
+	public class FieldOption
+	{
+		public string Name { get; set; }
+	}
+}
