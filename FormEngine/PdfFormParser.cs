@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 using iTextSharp.text.pdf;
 
@@ -52,7 +53,7 @@ namespace FormEngine {
             Fields.Clear();
 
             //need to sort fields by order
-            var tempFields = new System.Collections.Generic.SortedDictionary<Tuple<int, int>, FieldDetail>();
+            var tempFields = new SortedDictionary<Tuple<int, int>, FieldDetail>();
 
             PdfReader reader = null;
 
@@ -60,22 +61,20 @@ namespace FormEngine {
                 reader = new PdfReader( this.FormProperties.Location );
                 AcroFields allFields = reader.AcroFields;
 
-                foreach ( System.Collections.Generic.KeyValuePair<string, AcroFields.Item> fieldItem in allFields.Fields ) {
-                    string name = fieldItem.Key.ToString();
-                    AcroFields.Item field = (AcroFields.Item)fieldItem.Value;
+                foreach ( KeyValuePair<string, AcroFields.Item> fieldItem in allFields.Fields ) {
+                    string name = fieldItem.Key;
+                    AcroFields.Item field = fieldItem.Value;
 
                     // Fields are keyed by the page and the tab order of their first widget, as
                     // the tab order counts from 0 again on every page.
-                    int order = (int)field.TabOrder[   0];
+                    int order = field.TabOrder[0];
                     int page = field.Page[0];
 
                     FieldDetail fd = new FieldDetail() {
                         Name = name
                     };
 
-                    String[] stati = allFields.GetAppearanceStates( name );
-
-                    foreach ( var opt in stati ) {
+                    foreach ( var opt in allFields.GetAppearanceStates( name ) ) {
                         fd.Options.Add( new FieldOption() { Name = opt } );
                     }
 
