@@ -138,8 +138,6 @@ namespace FormEngine.Web
                 }
             }
 
-            // Binding waits until every control is in this.Controls, as the existing comment
-            // notes.
             foreach (Control c in _bindables)
             {
                 // all the child controls have now been added to this.Controls

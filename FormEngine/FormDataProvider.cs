@@ -1,5 +1,3 @@
-using System.Xml.Serialization;
-
 using FormEngine.Data;
 
 namespace FormEngine {
